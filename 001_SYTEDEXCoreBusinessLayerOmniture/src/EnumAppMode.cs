@@ -1,0 +1,10 @@
+namespace Foundation.Core.BusinessLayer.DataStructures
+{
+    public enum EnumAppMode
+    {
+        NotAssigned,
+        Begin,
+        Normal,
+        Offline
+    }
+}

@@ -1,0 +1,9 @@
+namespace BluetoothLE.Core.BusinessLayer.Communication
+{
+    public enum EnumBlePairingStatus
+    {
+        Success,
+        Failure,
+        Timeout
+    }
+}

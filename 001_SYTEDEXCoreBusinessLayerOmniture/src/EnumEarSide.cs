@@ -1,0 +1,9 @@
+namespace Foundation.Core.BusinessLayer.DataStructures
+{
+    public enum EnumEarSide
+    {
+        Left,
+        Right,
+        Both
+    }
+}

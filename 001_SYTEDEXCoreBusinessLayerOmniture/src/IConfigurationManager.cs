@@ -1,0 +1,7 @@
+namespace SYTEDEX.Core.BusinessLayer.Configuration
+{
+    public interface IConfigurationManager
+    {
+        bool IsUsageStatisticsEnabled { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BluetoothLE.Core.BusinessLayer.Manager
+{
+    public interface IDeviceInformationManager
+    {
+        string FirmwareRevision { get; }
+    }
+}

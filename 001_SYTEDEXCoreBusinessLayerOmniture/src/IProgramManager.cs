@@ -1,0 +1,9 @@
+using Foundation.Core.BusinessLayer.DataStructures;
+
+namespace Foundation.Core.BusinessLayer.DBManager
+{
+    public interface IProgramManager
+    {
+        Program GetProgram(int programNumber);
+    }
+}
