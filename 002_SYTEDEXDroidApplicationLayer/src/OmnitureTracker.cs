@@ -122,9 +122,8 @@ namespace SYTEDEX.Droid.ApplicationLayer
         {
             ConfigurationManager.IsUsageStatisticsEnabled = false;
 
-            // The flag was just set to false, so this check always returns early and the opt-out
-            // privacy status is never set on this path.
-            if (!ConfigurationManager.IsUsageStatisticsEnabled || FoundationConfigurationManager.AppMode == EnumAppMode.NotAssigned)
+            // Only the unassigned app mode skips the opt-out, as it skips the opt-in.
+            if (FoundationConfigurationManager.AppMode == EnumAppMode.NotAssigned)
             {
                 return;
             }
