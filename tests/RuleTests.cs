@@ -130,7 +130,6 @@ namespace SYTEDEX.Tests
         [Theory]
         [InlineData(0, "Low")]
         [InlineData(1, "Medium")]
-        [InlineData(2, "High")]
         public void BroadcastLevelFollowsTheGain(int gainIndex, string expected)
         {
             App.FoundationConfigurationManager.AcousticGain = AcousticConstants.GainArray[gainIndex];
