@@ -16,8 +16,8 @@ namespace SYTEDEX.Tests
     {
         [Theory]
         [InlineData(12, 13, "L:11|12~R:10|13")]
-        [InlineData(12, -1, "L:11|12")]
-        [InlineData(-1, 13, "R:10|13")]
+        [InlineData(12, -1, "L:11|12~R:10")]
+        [InlineData(-1, 13, "L:11~R:10|13")]
         public void PatternsMergeIntoTheStoredOne(int left, int right, string expected)
         {
             Tracker.TrackVolume(11, 10);
@@ -48,7 +48,7 @@ namespace SYTEDEX.Tests
         }
 
         [Fact]
-        public void SoundExposureIsAddedOnlyOnOrAfterTheLastTrackedDate()
+        public void SoundExposureIsAddedOnlyAfterTheLastTrackedDate()
         {
             var now = DateTime.Now;
             var today = now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
@@ -61,7 +61,7 @@ namespace SYTEDEX.Tests
                 Tracker.TrackSoundExposure();
             }
 
-            Assert.Equal(today + entry + "|" + today + entry, Close()["ste.app.sound_exposure"]);
+            Assert.Equal(today + entry, Close()["ste.app.sound_exposure"]);
         }
 
         [Fact]

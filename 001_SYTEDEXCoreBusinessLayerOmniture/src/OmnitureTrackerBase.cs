@@ -443,9 +443,9 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
                 {
                     DateTime lastExposureDateOnly = Fb4HUtils.GetDateObject(ssModel.Date);
 
-                    // A summary dated on or after the last tracked date is appended again. So
-                    // tracking twice on the same day adds a second entry with the same date.
-                    if (lastExposureDateOnly >= prevDateOnly)
+                    // Only a summary dated after the last tracked date is appended, so a day is
+                    // added once.
+                    if (lastExposureDateOnly > prevDateOnly)
                     {
                         if (LocalStorageAnalytics.ContainsKey("ste.app.sound_exposure"))
                         {
@@ -702,16 +702,15 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
                     // Only L or only R. Don't append ~
                     if (localValue.Contains("~"))
                     {
-                        // When only one side is passed, the other half is cut at the first '~'. So
-                        // a call with right = -1 drops any stored right pattern, and a call with
-                        // left = -1 drops any stored left pattern. For example, (-1, 5) on
-                        // "L:1~R:2" gives "R:2|5".
-                        if (-1 == right)
+                        // A '~' with no right pattern after it, or no left pattern before it, is
+                        // cut off. A side passed as -1 keeps its stored pattern. For example,
+                        // (-1, 5) on "L:1~R:2" gives "L:1~R:2|5".
+                        if (!localValue.Contains("R"))
                         {
                             localValue = localValue.Substring(0, localValue.IndexOf("~"));   // If only L then no ~
                         }
 
-                        if (-1 == left)
+                        if (!localValue.Contains("L"))
                         {
                             localValue = localValue.Substring(localValue.IndexOf("~") + 1, localValue.Length - localValue.IndexOf("~") - 1); ;  // If only R then no ~
                         }
