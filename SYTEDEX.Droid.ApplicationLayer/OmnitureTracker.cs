@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Android.Content;
 using BluetoothLE.Core.BusinessLayer.Communication;
 using BluetoothLE.Core.BusinessLayer.DBManager;
 using BluetoothLE.Core.BusinessLayer.Fb4H;
@@ -55,7 +54,7 @@ namespace SYTEDEX.Droid.ApplicationLayer
 
             // The analytics configuration gets the application context rather than an activity, so
             // it stays valid after activities are destroyed.
-            Config.SetContext(((Context) SytedexApplication.AppInstance).ApplicationContext);
+            Config.SetContext(SytedexApplication.AppInstance.ApplicationContext);
         }
 
         public override void TrackLaunch(object context)
@@ -66,7 +65,7 @@ namespace SYTEDEX.Droid.ApplicationLayer
             }
 
             var lifeCycleData = new Dictionary<string, Java.Lang.Object>();
-            lifeCycleData.Add("ste.app.userid", new Java.Lang.String(("D=mid")));
+            lifeCycleData.Add("ste.app.userid", new Java.Lang.String("D=mid"));
             lifeCycleData.Add("ste.app.language", new Java.Lang.String(FoundationConfigurationManager.Language.ToString()));
             // This always sends 1, because the method has already returned when statistics are
             // disabled.
@@ -93,8 +92,7 @@ namespace SYTEDEX.Droid.ApplicationLayer
             // analytics service as strings, and a null value would throw here.
             foreach (var pair in LocalStorageAnalytics)
             {
-                var javaObject = new Java.Lang.String(pair.Value.ToString());
-                trackingData.Add(pair.Key, javaObject);
+                trackingData.Add(pair.Key, new Java.Lang.String(pair.Value.ToString()));
             }
 
             Analytics.TrackAction("track", trackingData);
@@ -159,7 +157,7 @@ namespace SYTEDEX.Droid.ApplicationLayer
             {
                 // Resolves the localized program name through the current activity's resources, so
                 // the reported name follows the app's language.
-                programName = ((Context)SytedexApplication.CurrentActivityContext)
+                programName = SytedexApplication.CurrentActivityContext
                     .Resources.GetString(_programListManager.GetNameResource(currentProgram.ProgramNameLabel));
             }
 
