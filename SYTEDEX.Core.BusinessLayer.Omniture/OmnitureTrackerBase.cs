@@ -88,7 +88,6 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
             // Offline, is reported as failure.
             AddToLocalStorageAnalytics("ste.app.pairing_error", EnumAppMode.Normal == FoundationConfigurationManager.AppMode ? "Pairing Success" : "Pairing Failure");    // Pairing Error Tracking
             AddToLocalStorageAnalytics("ste.app.tracking_status", ConfigurationManager.IsUsageStatisticsEnabled ? 1 : 0);   // App Tracking Status  
-            ;
             TrackCoupling(configFile);
 
             // The gain is compared with the first two entries of GainArray. Any other gain,
@@ -427,7 +426,7 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
                     return;
                 }
 
-                StringBuilder soundExposureNC = new StringBuilder();
+                StringBuilder soundExposure = new StringBuilder();
                 // DateTime(1,1,1) is the earliest date. With no previous record, any summary date
                 // passes the check below.
                 DateTime prevDateOnly = new DateTime(1, 1, 1); //null equivalent
@@ -438,10 +437,10 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
                     prevDateOnly = DateTime.ParseExact(LocalStorageAnalytics["ste.app.sound_exposure_last_tracked"].ToString(), dateOnlyFormat, CultureInfo.InvariantCulture);
                 }
 
-                var ssModel = FitbitDataManager.GetFb4HSummary(Fb4HUtils.GetDateString(DateTime.Now));
-                if (null != ssModel)
+                var summary = FitbitDataManager.GetFb4HSummary(Fb4HUtils.GetDateString(DateTime.Now));
+                if (null != summary)
                 {
-                    DateTime lastExposureDateOnly = Fb4HUtils.GetDateObject(ssModel.Date);
+                    DateTime lastExposureDateOnly = Fb4HUtils.GetDateObject(summary.Date);
 
                     // Only a summary dated after the last tracked date is appended, so a day is
                     // added once.
@@ -451,24 +450,24 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
                         {
                             // Each day's entry is appended after '|', in the form
                             // "date~avg:..~max:..~low:..~mid:..~high:..".
-                            soundExposureNC.Append(((string)LocalStorageAnalytics["ste.app.sound_exposure"]) + "|" +
-                                                ssModel.Date + "~avg:"
-                                                + ssModel.AveragedB
-                                                + "~max:" + ssModel.MaximumdB
-                                                + "~low:" + ssModel.Low
-                                                + "~mid:" + ssModel.Moderate
-                                                + "~high:" + ssModel.High);
+                            soundExposure.Append(LocalStorageAnalytics["ste.app.sound_exposure"] + "|" +
+                                                summary.Date + "~avg:"
+                                                + summary.AveragedB
+                                                + "~max:" + summary.MaximumdB
+                                                + "~low:" + summary.Low
+                                                + "~mid:" + summary.Moderate
+                                                + "~high:" + summary.High);
                         }
                         else
                         {
-                            soundExposureNC.Append(ssModel.Date + "~avg:"
-                                                + ssModel.AveragedB
-                                                + "~max:" + ssModel.MaximumdB
-                                                + "~low:" + ssModel.Low
-                                                + "~mid:" + ssModel.Moderate
-                                                + "~high:" + ssModel.High);
+                            soundExposure.Append(summary.Date + "~avg:"
+                                                + summary.AveragedB
+                                                + "~max:" + summary.MaximumdB
+                                                + "~low:" + summary.Low
+                                                + "~mid:" + summary.Moderate
+                                                + "~high:" + summary.High);
                         }
-                        AddToLocalStorageAnalytics("ste.app.sound_exposure", soundExposureNC.ToString());
+                        AddToLocalStorageAnalytics("ste.app.sound_exposure", soundExposure.ToString());
 
                         // This date is the one the next call compares against.
                         AddToLocalStorageAnalytics("ste.app.sound_exposure_last_tracked", lastExposureDateOnly.ToString(dateOnlyFormat));
@@ -658,8 +657,8 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
                         // stored text containing those letters counts as a match.
                         if (existingValue.Contains("L"))
                         {
-                            int tildaIndex = existingValue.IndexOf('~');
-                            if (-1 == tildaIndex)
+                            int tildeIndex = existingValue.IndexOf('~');
+                            if (-1 == tildeIndex)
                             {
                                 localValue = localValue + "|" + left; // P1|P2|P3|P4|P5|L:1                              
                             }
@@ -668,8 +667,8 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
                                 // The new left value goes just before the '~', so that the right
                                 // part stays after it. For example, "L:1|2~R:3" with left 4 gives
                                 // "L:1|2|4~R:3".
-                                string startString = existingValue.Substring(0, tildaIndex) + "|" + left;
-                                string endString = existingValue.Substring(tildaIndex, existingValue.Length - tildaIndex);
+                                string startString = existingValue.Substring(0, tildeIndex) + "|" + left;
+                                string endString = existingValue.Substring(tildeIndex, existingValue.Length - tildeIndex);
                                 localValue = startString + endString; // P1|P2|P3|P4|P5~R:P1|P2|P3|P4|P5
                             }
                         }
@@ -712,7 +711,7 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
 
                         if (!localValue.Contains("L"))
                         {
-                            localValue = localValue.Substring(localValue.IndexOf("~") + 1, localValue.Length - localValue.IndexOf("~") - 1); ;  // If only R then no ~
+                            localValue = localValue.Substring(localValue.IndexOf("~") + 1, localValue.Length - localValue.IndexOf("~") - 1);  // If only R then no ~
                         }
                     }
 
@@ -820,21 +819,21 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
             // "ste.app.volumemute".
             if (LocalStorageAnalytics.ContainsKey("ste.app.volumemute"))
             {
-                var sStreamlineMic = LocalStorageAnalytics["ste.app.volumemute"].ToString();
+                var sMicMute = LocalStorageAnalytics["ste.app.volumemute"].ToString();
 
-                if (sStreamlineMic == null)
+                if (sMicMute == null)
                 {
-                    sStreamlineMic = string.Empty;
+                    sMicMute = string.Empty;
                 }
-                if (sStreamlineMic.Length > 0)
+                if (sMicMute.Length > 0)
                 {
-                    sStreamlineMic = sStreamlineMic + "~" + ((micMuteStatus == true) ? "1" : "0");    // 0/1 ~ 0/1
+                    sMicMute = sMicMute + "~" + ((micMuteStatus == true) ? "1" : "0");    // 0/1 ~ 0/1
                 }
                 else
                 {
-                    sStreamlineMic = ((micMuteStatus == true) ? "1" : "0"); // 0/1
+                    sMicMute = ((micMuteStatus == true) ? "1" : "0"); // 0/1
                 }
-                AddToLocalStorageAnalytics("ste.app.volumemute", sStreamlineMic);
+                AddToLocalStorageAnalytics("ste.app.volumemute", sMicMute);
             }
             else
             {
@@ -844,72 +843,72 @@ namespace SYTEDEX.Core.BusinessLayer.Omniture
 
         public void TrackSystemSoundsProgramChange(bool systemSoundStatus)
         {
-            AddKeyValueToLocalStorageAnalystics("ste.app.systemsounds_programchange", systemSoundStatus);
+            AddKeyValueToLocalStorageAnalytics("ste.app.systemsounds_programchange", systemSoundStatus);
         }
 
         public void TrackSystemSoundsVcChange(bool systemSoundStatus)
         {
-            AddKeyValueToLocalStorageAnalystics("ste.app.systemsounds_vcchange", systemSoundStatus);
+            AddKeyValueToLocalStorageAnalytics("ste.app.systemsounds_vcchange", systemSoundStatus);
         }
 
         public void TrackSystemSoundsVcLimit(bool systemSoundStatus)
         {
-            AddKeyValueToLocalStorageAnalystics("ste.app.systemsounds_vclimit", systemSoundStatus);
+            AddKeyValueToLocalStorageAnalytics("ste.app.systemsounds_vclimit", systemSoundStatus);
         }
 
         public void TrackSystemSoundsVcPowerOnPosition(bool systemSoundStatus)
         {
-            AddKeyValueToLocalStorageAnalystics("ste.app.systemsounds_vcpoweronposition", systemSoundStatus);
+            AddKeyValueToLocalStorageAnalytics("ste.app.systemsounds_vcpoweronposition", systemSoundStatus);
         }
 
         public void TrackSystemSoundsLowBattery(bool systemSoundStatus)
         {
-            AddKeyValueToLocalStorageAnalystics("ste.app.systemsounds_lowbattery", systemSoundStatus);
+            AddKeyValueToLocalStorageAnalytics("ste.app.systemsounds_lowbattery", systemSoundStatus);
         }
 
         public void TrackTvTransmitter(bool activated)
         {
-            AddKeyValueToLocalStorageAnalystics("ste.app.tvtransmitter", activated);
+            AddKeyValueToLocalStorageAnalytics("ste.app.tvtransmitter", activated);
         }
 
         public void TrackStreamlineMic(bool activated)
         {
-            AddKeyValueToLocalStorageAnalystics("ste.app.streamlinemic", activated);
+            AddKeyValueToLocalStorageAnalytics("ste.app.streamlinemic", activated);
         }
 
         /// <summary>
         /// This appends "1" or "0" to the key's history, joined by '~'. It is skipped when
         /// statistics are off or the app mode is Begin.
         /// </summary>
-        private void AddKeyValueToLocalStorageAnalystics(string key, bool systemSoundStatus)
+        private void AddKeyValueToLocalStorageAnalytics(string key, bool status)
         {
             //Do the tracking only if Tracking has been ON from app launch to Completed pairing
             if (!ConfigurationManager.IsUsageStatisticsEnabled || EnumAppMode.Begin == FoundationConfigurationManager.AppMode)
             {
                 return;
             }
-            var sSystemSound = systemSoundStatus == true ? "1" : "0";
+            var sStatus = status == true ? "1" : "0";
             if (LocalStorageAnalytics.ContainsKey(key))
             {
-                var sLocalSystemSound = LocalStorageAnalytics[key].ToString();
+                var sLocalStatus = LocalStorageAnalytics[key].ToString();
 
-                if (sLocalSystemSound == null)
+                if (sLocalStatus == null)
                 {
-                    sLocalSystemSound = string.Empty;
+                    sLocalStatus = string.Empty;
                 }
-                if (sLocalSystemSound.Length > 0)
+                if (sLocalStatus.Length > 0)
                 {
-                    sLocalSystemSound = sLocalSystemSound + "~" + sSystemSound;
+                    sLocalStatus = sLocalStatus + "~" + sStatus;
                 }
                 else
                 {
-                    sLocalSystemSound = sSystemSound;
+                    sLocalStatus = sStatus;
                 }
-                AddToLocalStorageAnalytics(key, sLocalSystemSound);
+                AddToLocalStorageAnalytics(key, sLocalStatus);
             }
             else
             {
-                AddToLocalStorageAnalytics(key, sSystemSound);
+                AddToLocalStorageAnalytics(key, sStatus);
             }
         }
 
